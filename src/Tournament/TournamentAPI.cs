@@ -1,0 +1,336 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using Facebook.Unity;
+using SimpleJSON;
+using UnityEngine;
+
+namespace Tournament {
+    public class TournamentAPI {
+        public delegate void d();
+
+        public d EventRequestStart;
+        public d EventRequestComplete;
+
+        public string success;
+        public string message;
+
+        private string ip = "http://203.0.113.10:8080";
+
+        public TournamentAPI() {
+            Debug.Log("TOURNAMENT API ACTIVATED");
+        }
+
+        public IEnumerator SignUpAPI(string username, string emailid, string password, string name = null, string photo = null) {
+            EventRequestStart();
+
+            WWWForm form = new WWWForm();
+
+            form.AddField("username", username);
+            form.AddField("emailid", emailid.ToLower());
+            form.AddField("password", password);
+            form.AddField("deviceId", SystemInfo.deviceUniqueIdentifier);
+            if (FB.IsLoggedIn) {
+                form.AddField("fbAccessToken", Controller_.AppController.FBAccessToken);
+                form.AddField("photo", photo);
+            }
+
+            WWW request = new WWW(ip + "/users", form);
+            while (!request.isDone) {
+                yield return null;
+            }
+
+            JSONNode N = JSON.Parse(request.text);
+
+            success = N["success"].Value;
+            message = N["message"].Value;
+
+            EventRequestComplete();
+        }
+
+        public IEnumerator Login(string emailid, string password) {
+            EventRequestStart();
+
+            WWWForm form = new WWWForm();
+            form.AddField("emailid", emailid);
+            form.AddField("password", password);
+
+            WWW request = new WWW(ip + "/users/login", form);
+            while (!request.isDone) {
+                yield return null;
+            }
+
+            JSONNode N = JSON.Parse(request.text);
+
+            success = N["success"].Value;
+            message = N["message"].Value;
+
+            EventRequestComplete();
+        }
+
+        public void LogOut() {
+            EventRequestStart();
+            Controller_.AppController.DeleteCurrentUser();
+            EventRequestComplete();
+        }
+
+        public IEnumerator EmailidExistsAPI(string emailId) {
+            EventRequestStart();
+
+            string email_id = ip + "/users/" + emailId;
+
+            WWW request = new WWW(email_id);
+            while (!request.isDone) {
+                yield return null;
+            }
+
+            JSONNode N = JSON.Parse(request.text);
+
+            success = N["success"].Value;
+            message = N["message"].Value;
+
+            EventRequestComplete();
+        }
+
+        public IEnumerator UserNameExistsAPI(string username) {
+            EventRequestStart();
+
+            WWWForm form = new WWWForm();
+
+            form.AddField("username", username);
+
+            string username_ = ip + "/users/username";
+
+            WWW request = new WWW(username_, form);
+            while (!request.isDone) {
+                yield return null;
+            }
+
+            JSONNode N = JSON.Parse(request.text);
+
+            success = N["success"].Value;
+            message = N["message"].Value;
+
+            EventRequestComplete();
+        }
+
+        public IEnumerator TournamentTimerAPI() {
+            Debug.Log("TIMER API");
+            EventRequestStart();
+            
+            WWW request = new WWW(ip + "/cronjob/timer");
+            while (!request.isDone) {
+                yield return null;
+            }
+
+            JSONNode N = JSON.Parse(request.text);
+
+            success = N["success"].Value;
+            message = N["message"].Value;
+            
+            Debug.Log("MESSEAGE " + message);
+                
+            EventRequestComplete();
+        }
+
+        public IEnumerator leaderBoardAPI(int limit, int skip, List<User> users) {
+            EventRequestStart();
+
+            WWWForm form = new WWWForm();
+
+            form.AddField("limit", limit);
+            form.AddField("skip", skip);
+
+            WWW request = new WWW(ip + "/leaderboard", form);
+            while (!request.isDone) {
+                yield return null;
+            }
+
+            JSONNode N = JSON.Parse(request.text);
+
+            success = N["success"].Value;
+            message = N["message"].Value;
+
+            int count = N["message"].Count;
+
+            for (int i = 0; i < count; i++) {
+                string id = string.Empty;
+                string username = string.Empty;
+                string emailid = string.Empty;
+                string photoURL = string.Empty;
+                string gameTime = string.Empty;
+                string weeklyHighScore = string.Empty;
+                string deviceId = string.Empty;
+
+                id = N["message"].AsArray[i]["_id"].Value;
+                username = N["message"].AsArray[i]["username"].Value;
+                emailid = N["message"].AsArray[i]["emailid"].Value;
+                photoURL = N["message"].AsArray[i]["photo"].Value;
+                gameTime = N["message"].AsArray[i]["gameTime"].Value;
+                weeklyHighScore = N["message"].AsArray[i]["weeklyHighScore"].Value;
+
+                try {
+                    users.Add(new User(id, username, emailid, null, photoURL, int.Parse(weeklyHighScore), float.Parse(gameTime)));
+                } catch (FormatException e) {
+                    Debug.Log("EXCEPTION : " + e);
+                }
+            }
+
+            EventRequestComplete();
+        }
+
+        public IEnumerator UserDetailsAPI(string emailID) {
+            EventRequestStart();
+
+            WWW request = new WWW(ip + "/users/" + emailID);
+            while (!request.isDone) {
+                yield return null;
+            }
+
+            JSONNode N = JSON.Parse(request.text);
+
+            success = N["success"].Value;
+            message = N["message"];
+
+            string userId = N["message"].AsArray[0]["_id"].Value;
+            string username = N["message"].AsArray[0]["username"].Value;
+            string emailid = N["message"].AsArray[0]["emailid"].Value;
+            string photo = N["message"].AsArray[0]["photo"].Value;
+            string weeklyHighScore = N["message"].AsArray[0]["weeklyHighScore"].Value;
+
+            if (Controller_.AppController.CurrentUserExists() == false) {
+                Controller_.AppController.CreateCurrentUser(userId, username, emailid, Controller_.AppController.FBProfilePic, Controller_.AppController.FBProfilePicUrl, int.Parse(weeklyHighScore), 0);
+                Debug.Log("USERNAME : " + username + " | " + Controller_.AppController.currentUser.Username);
+                Debug.Log("USERID   : " + userId + " | " + Controller_.AppController.currentUser.UsedId);
+                Debug.Log("EMAILID  : " + emailid + " | " + Controller_.AppController.currentUser.EmailId);
+                Debug.Log("weeklyHighScore : " + weeklyHighScore + " | " + Controller_.AppController.currentUser.WeeklyHighScore);
+            }
+
+            EventRequestComplete();
+        }
+
+        public IEnumerator ForgotPasswordAPI(string emailId) {
+            EventRequestStart();
+
+            WWWForm form = new WWWForm();
+
+            form.AddField("emailid", emailId);
+
+            WWW request = new WWW(ip + "/users/forgot", form);
+            while (!request.isDone) {
+                yield return null;
+            }
+
+            JSONNode N = JSON.Parse(request.text);
+
+            success = N["success"].Value;
+            message = N["message"].Value;
+
+            EventRequestComplete();
+        }
+
+        public IEnumerator UpdateUserAPI(string userId, int weeklyHighScore, float gameTime) {
+            Debug.Log("UPDATE USER");
+            EventRequestStart();
+
+            WWWForm form = new WWWForm();
+
+            form.AddField("userId", userId);
+            form.AddField("weeklyHighScore", weeklyHighScore);
+            form.AddField("gameTime", gameTime.ToString());
+            
+            WWW requst = new WWW(ip + "/users/update", form);
+            while (!requst.isDone) {
+                yield return null;
+            }
+
+            EventRequestComplete();
+        }
+
+        public IEnumerator GetAppVersionAPI() {
+            EventRequestStart();
+
+            WWW request = new WWW(ip + "/version");
+            while (!request.isDone) {
+                yield return null;
+            }
+
+            JSONNode N = JSON.Parse(request.text);
+
+            success = N["success"].Value;
+            message = N["message"]["android"].AsFloat.ToString();
+
+            EventRequestComplete();
+        }
+
+        public IEnumerator GetPrizesImageMainAPI() {
+            EventRequestStart();
+
+            WWW request = new WWW(ip + "/image/prize-secondary");
+            while (!request.isDone) {
+                yield return null;
+            }
+
+            JSONNode N = JSON.Parse(request.text);
+
+            success = N["success"].Value;
+            message = N["message"]["url"].Value;
+
+            EventRequestComplete();
+        }
+
+        public IEnumerator GetPrizesImageAPI() {
+            EventRequestStart();
+
+            WWW request = new WWW(ip + "/image/prize");
+            while (!request.isDone) {
+                yield return null;
+            }
+
+            JSONNode N = JSON.Parse(request.text);
+
+            success = N["success"].Value;
+            message = N["message"]["url"].Value;
+
+            EventRequestComplete();
+        }
+
+        public IEnumerator GetWinnersImagesAPI() {
+            EventRequestStart();
+
+            WWW request = new WWW(ip + "/image/winner");
+            while (!request.isDone) {
+                yield return null;
+            }
+
+            JSONNode N = JSON.Parse(request.text);
+
+            success = N["success"].Value;
+            int imageindex = (N["message"].AsArray.Count - 1);
+            if (imageindex >= 0) {
+                message = N["message"].AsArray[imageindex]["url"].Value;
+                Debug.Log("MESSAGE IN" + message);
+            }
+
+            Debug.Log("MESSAGE " + message);
+
+            EventRequestComplete();
+        }
+
+        public void RequestStart(d function) {
+            success = string.Empty;
+            message = string.Empty;
+
+            if (function != null) {
+                EventRequestStart = new d(function);
+            }
+        }
+
+        public void RequestComplete(d function) {
+            Debug.Log("REQUEST COMPLETE " + function.Method.Name);
+            if (function != null) {
+                EventRequestComplete = new d(function);
+            }
+        }
+    }
+}
