@@ -15,5 +15,6 @@ public class Menu : MonoBehaviour {
 	}
 
 	public void Play() {
+		game.SetActive (true);
 	}
 }

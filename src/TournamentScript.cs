@@ -87,6 +87,8 @@ public class TournamentScript : Essetials {
 
     public void LogOut() {
         PlayerPrefs.DeleteKey("EmailId");
+        tournamentAPI.RequestStart(LogOutRequestStart);
+        tournamentAPI.RequestComplete(LogOutRequestFinish);
         tournamentAPI.LogOut();
     }
 

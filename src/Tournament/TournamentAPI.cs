@@ -15,7 +15,7 @@ namespace Tournament {
         public string success;
         public string message;
 
-        private string ip = "http://203.0.113.10:8080";
+        private string ip = Environment.GetEnvironmentVariable("TOURNAMENT_SERVER") ?? "http://203.0.113.10:8080";
 
         public TournamentAPI() {
             Debug.Log("TOURNAMENT API ACTIVATED");
