@@ -67,7 +67,7 @@ namespace UnityEngine {
 		public GameObject(string name = "New Game Object") {
 			this.name = name;
 			activeSelf = true;
-			transform = new Transform { gameObject = this, name = name };
+			transform = new Transform { gameObject = this };
 			components.Add(transform);
 			all.Add(this);
 		}
@@ -79,7 +79,6 @@ namespace UnityEngine {
 		public Component AddComponent(Type type) {
 			Component c = (Component)Activator.CreateInstance(type);
 			c.gameObject = this;
-			c.name = name;
 			components.Add(c);
 			Engine.Sync(this);
 			return c;

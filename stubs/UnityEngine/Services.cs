@@ -18,7 +18,7 @@ namespace UnityEngine {
 		public static float deltaTime { get; internal set; }
 	}
 
-	public enum KeyCode { None, Return, Escape, Space }
+	public enum KeyCode { None, Escape }
 
 	public static class Input {
 		internal static KeyCode key;
@@ -149,10 +149,9 @@ namespace UnityEngine {
 
 	public class Sprite : Object {
 		public Texture2D texture;
-		public Rect rect;
 
 		public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot) {
-			return new Sprite { texture = texture, rect = rect, name = texture.name };
+			return new Sprite { texture = texture, name = texture.name };
 		}
 	}
 }
