@@ -18,8 +18,8 @@ namespace UnityEngine {
 			GameObject copy = Clone(source, null, map);
 			copy.name = source.name + "(Clone)";
 			copy.transform.localPosition = source.transform.position;
-			foreach (KeyValuePair<Object, Object> pair in map) {
-				for (Type t = pair.Key.GetType(); pair.Key is MonoBehaviour && t != typeof(MonoBehaviour); t = t.BaseType) {
+			foreach (KeyValuePair<Object, Object> pair in map.Where(p => p.Key is MonoBehaviour)) {
+				for (Type t = pair.Key.GetType(); t != typeof(MonoBehaviour); t = t.BaseType) {
 					foreach (FieldInfo field in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)) {
 						object value = field.GetValue(pair.Key);
 						Object inside;
