@@ -17,11 +17,12 @@ public class HUD : MonoBehaviour {
 	}
 
 	private void OnEnable() { 
-		threshhold_ = new SafeInt(100);
 		Debug.Log ("ENABLED");
 		if (Controller_.AppController.saveMeForFreeEnabled == true) {
 			Controller_.AppController.ResetScore ();
 		}
+		// The next hundred above the score, which a save keeps.
+		threshhold_ = new SafeInt((Controller_.AppController.GetScore() / 100 + 1) * 100);
 		SetScoreText(Controller_.AppController.GetScore());
 		score = Controller_.AppController.GetScore().ToString();
 		Controller_.AppController.PopUp.GetComponent<PopUp>().SetYesButtonEvent(new PopUp.MyDelegate(yes));

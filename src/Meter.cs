@@ -44,6 +44,7 @@ public class Meter : MonoBehaviour {
 		enable = true;
 		Show();
 		Fill.fillAmount = 1;
+		t = 0;
 		this.duration = duration + 10f;
 
 	}

@@ -18,7 +18,7 @@ public class ScreenStack {
 		if (CurrentScreen != null)
 		{
 
-			stack.Peek().SetActive(false);
+			CurrentScreen.SetActive(false);
 
 			CurrentScreen = screen;
 			CurrentScreen.SetActive(true);
@@ -35,7 +35,7 @@ public class ScreenStack {
 
 	public void Back()
 	{
-		if (CurrentScreen != null)
+		if (stack.Count > 0)
 		{
 			CurrentScreen.SetActive(false);
 			stack.Pop();

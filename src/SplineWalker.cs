@@ -14,7 +14,7 @@ public class SplineWalker : MonoBehaviour {
 	private bool goingForward = true;
 	
 	void Update () {
-        transform.rotation = new Quaternion(transform.rotation.x, 0, transform.rotation.z, 0);
+        transform.rotation = new Quaternion(transform.rotation.x, 0, transform.rotation.z, transform.rotation.w);
         if (goingForward) {
 			progress += Time.deltaTime / duration;
 			if (progress > 1f) {

@@ -139,6 +139,10 @@ public class GameTests : SceneTest {
 		Assert.Equal(2 * App.initialRateOfZombie, App.rateOfZombie);
 		for (int i = 0; i < 5; i++) Host.Do("HUD UpdateScore giant");
 		Assert.Equal(3 * App.initialRateOfZombie, App.rateOfZombie);
+		LoseAllHearts();
+		Host.Do("GameOver ShowAd");
+		Host.Do("HUD UpdateScore giant");
+		Assert.Equal(3 * App.initialRateOfZombie, App.rateOfZombie);
 	}
 
 	[Fact]
@@ -325,6 +329,10 @@ public class GameTests : SceneTest {
 		walker.mode = SplineWalkerMode.PingPong;
 		Host.Do("wait 1");
 		Assert.InRange(walker.transform.localPosition.x, 2.5f, 3.9f);
+		walker.lookForward = false;
+		walker.transform.rotation = Quaternion.identity;
+		Host.Do("wait 0");
+		Assert.Equal(Quaternion.identity, walker.transform.rotation);
 	}
 
 	[Fact]

@@ -1,4 +1,6 @@
 using System;
+using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using System.Net;
 using System.Net.Sockets;
@@ -62,6 +64,14 @@ public class TournamentTests : SceneTest {
 		Assert.True(Shown("Tournament_Entry"));
 		Host.Do("key Escape");
 		Assert.True(Shown("MainMenu") && !Shown("Tournament"));
+		StartGame();
+		Host.Do("Tournament ClearScreenStack");
+		Host.Do("Tournament_Entry Login");
+		Assert.True(Shown("Tournament_Login") && !Shown("Tournament_Entry"));
+		Host.Do("Tournament CloseScreen");
+		Host.Do("Tournament CloseScreen");
+		Host.Do("key Escape");
+		Assert.True(Shown("MainMenu") && !Shown("Tournament"));
 	}
 
 	[Fact]
@@ -90,6 +100,12 @@ public class TournamentTests : SceneTest {
 		LogIn("bob@example.com", "secret");
 		Assert.True(Shown("Tournament_Main") && !Shown("MessagePopUp"));
 		Assert.Equal("bob@example.com", Tournament.GetTempUser().emailid);
+		Host.Do("key Escape");
+		Environment.SetEnvironmentVariable("TOURNAMENT_SERVER", "http://127.0.0.1:1");
+		StartGame();
+		LogIn("bob@example.com", "secret");
+		Assert.NotEmpty(PopUpMessage());
+		Assert.False(Shown("Tournament_Main"));
 	}
 
 	[Fact]
@@ -190,6 +206,18 @@ public class TournamentTests : SceneTest {
 		Host.Do("LeaderBoard InitLeaderBoard");
 		Assert.Equal(new[] { "hal", "gil" }, Rows().Select(row => row.Username.text));
 		Assert.Equal("Score : 500", Rows()[0].Score.text);
+		CultureInfo culture = CultureInfo.CurrentCulture;
+		CultureInfo.CurrentCulture = new CultureInfo("fr-FR");
+		try {
+			Tournament.StartCoroutine(Tournament.tournamentAPI.UpdateUserAPI(App.currentUser.UsedId, 500, 90.5f));
+			Host.Do("wait 0");
+			List<User> users = new List<User>();
+			Tournament.leaderBoard(10, 0, users);
+			Host.Do("wait 0");
+			Assert.Equal(90.5f, users.Single(user => user.Username == "hal").GameTime);
+		} finally {
+			CultureInfo.CurrentCulture = culture;
+		}
 	}
 
 	[Fact]

@@ -1,6 +1,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Globalization;
 using Facebook.Unity;
 using SimpleJSON;
 using UnityEngine;
@@ -39,6 +40,7 @@ namespace Tournament {
             while (!request.isDone) {
                 yield return null;
             }
+            if (Failed(request)) yield break;
 
             JSONNode N = JSON.Parse(request.text);
 
@@ -59,6 +61,7 @@ namespace Tournament {
             while (!request.isDone) {
                 yield return null;
             }
+            if (Failed(request)) yield break;
 
             JSONNode N = JSON.Parse(request.text);
 
@@ -83,6 +86,7 @@ namespace Tournament {
             while (!request.isDone) {
                 yield return null;
             }
+            if (Failed(request)) yield break;
 
             JSONNode N = JSON.Parse(request.text);
 
@@ -105,6 +109,7 @@ namespace Tournament {
             while (!request.isDone) {
                 yield return null;
             }
+            if (Failed(request)) yield break;
 
             JSONNode N = JSON.Parse(request.text);
 
@@ -122,6 +127,7 @@ namespace Tournament {
             while (!request.isDone) {
                 yield return null;
             }
+            if (Failed(request)) yield break;
 
             JSONNode N = JSON.Parse(request.text);
 
@@ -145,6 +151,7 @@ namespace Tournament {
             while (!request.isDone) {
                 yield return null;
             }
+            if (Failed(request)) yield break;
 
             JSONNode N = JSON.Parse(request.text);
 
@@ -170,7 +177,7 @@ namespace Tournament {
                 weeklyHighScore = N["message"].AsArray[i]["weeklyHighScore"].Value;
 
                 try {
-                    users.Add(new User(id, username, emailid, null, photoURL, int.Parse(weeklyHighScore), float.Parse(gameTime)));
+                    users.Add(new User(id, username, emailid, null, photoURL, int.Parse(weeklyHighScore), float.Parse(gameTime, CultureInfo.InvariantCulture)));
                 } catch (FormatException e) {
                     Debug.Log("EXCEPTION : " + e);
                 }
@@ -186,6 +193,7 @@ namespace Tournament {
             while (!request.isDone) {
                 yield return null;
             }
+            if (Failed(request)) yield break;
 
             JSONNode N = JSON.Parse(request.text);
 
@@ -198,7 +206,7 @@ namespace Tournament {
             string photo = N["message"].AsArray[0]["photo"].Value;
             string weeklyHighScore = N["message"].AsArray[0]["weeklyHighScore"].Value;
 
-            if (Controller_.AppController.CurrentUserExists() == false) {
+            if (N["message"].Count > 0 && Controller_.AppController.CurrentUserExists() == false) {
                 Controller_.AppController.CreateCurrentUser(userId, username, emailid, Controller_.AppController.FBProfilePic, Controller_.AppController.FBProfilePicUrl, int.Parse(weeklyHighScore), 0);
                 Debug.Log("USERNAME : " + username + " | " + Controller_.AppController.currentUser.Username);
                 Debug.Log("USERID   : " + userId + " | " + Controller_.AppController.currentUser.UsedId);
@@ -220,6 +228,7 @@ namespace Tournament {
             while (!request.isDone) {
                 yield return null;
             }
+            if (Failed(request)) yield break;
 
             JSONNode N = JSON.Parse(request.text);
 
@@ -237,7 +246,7 @@ namespace Tournament {
 
             form.AddField("userId", userId);
             form.AddField("weeklyHighScore", weeklyHighScore);
-            form.AddField("gameTime", gameTime.ToString());
+            form.AddField("gameTime", gameTime.ToString(CultureInfo.InvariantCulture));
             
             WWW requst = new WWW(ip + "/users/update", form);
             while (!requst.isDone) {
@@ -254,11 +263,12 @@ namespace Tournament {
             while (!request.isDone) {
                 yield return null;
             }
+            if (Failed(request)) yield break;
 
             JSONNode N = JSON.Parse(request.text);
 
             success = N["success"].Value;
-            message = N["message"]["android"].AsFloat.ToString();
+            message = N["message"]["android"].AsFloat.ToString(CultureInfo.InvariantCulture);
 
             EventRequestComplete();
         }
@@ -270,6 +280,7 @@ namespace Tournament {
             while (!request.isDone) {
                 yield return null;
             }
+            if (Failed(request)) yield break;
 
             JSONNode N = JSON.Parse(request.text);
 
@@ -286,6 +297,7 @@ namespace Tournament {
             while (!request.isDone) {
                 yield return null;
             }
+            if (Failed(request)) yield break;
 
             JSONNode N = JSON.Parse(request.text);
 
@@ -302,6 +314,7 @@ namespace Tournament {
             while (!request.isDone) {
                 yield return null;
             }
+            if (Failed(request)) yield break;
 
             JSONNode N = JSON.Parse(request.text);
 
@@ -317,6 +330,18 @@ namespace Tournament {
             EventRequestComplete();
         }
 
+        // A request that failed ends as a failure with its error, so that the screen waiting on it goes on.
+        private bool Failed(WWW request) {
+            if (string.IsNullOrEmpty(request.error)) {
+                return false;
+            }
+
+            success = "false";
+            message = request.error;
+            EventRequestComplete();
+            return true;
+        }
+
         public void RequestStart(d function) {
             success = string.Empty;
             message = string.Empty;
@@ -327,7 +352,7 @@ namespace Tournament {
         }
 
         public void RequestComplete(d function) {
-            Debug.Log("REQUEST COMPLETE " + function.Method.Name);
+            Debug.Log("REQUEST COMPLETE " + function?.Method.Name);
             if (function != null) {
                 EventRequestComplete = new d(function);
             }
