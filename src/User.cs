@@ -2,7 +2,7 @@ using UnityEngine;
 
 public class User {
 
-	public string UsedId;
+	public string UserId;
 	public string Username;
 	public string EmailId;
 	public Sprite ProfilePic;
@@ -10,8 +10,8 @@ public class User {
 	public int WeeklyHighScore;
 	public float GameTime;
 
-	public User(string usedId, string username, string emailId, Sprite profilePic, string photoURL, int weeklyHighScore, float gameTime){
-		UsedId = usedId;
+	public User(string userId, string username, string emailId, Sprite profilePic, string photoURL, int weeklyHighScore, float gameTime){
+		UserId = userId;
 		Username = username;
 		EmailId = emailId;
 		ProfilePic = profilePic;

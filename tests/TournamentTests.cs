@@ -33,7 +33,7 @@ public class TournamentTests : SceneTest {
 		Assert.Equal("true", Tournament.GetSuccess());
 		if (weeklyHighScore > 0) {
 			Host.Do("Tournament UserDetails " + email);
-			Host.Do("Tournament UpdateUser " + App.currentUser.UsedId + " " + weeklyHighScore + " 60");
+			Host.Do("Tournament UpdateUser " + App.currentUser.UserId + " " + weeklyHighScore + " 60");
 			Host.Do("Tournament LogOut");
 			Host.Do("MainMenu Play");
 			Host.Do("wait 1");
@@ -199,8 +199,8 @@ public class TournamentTests : SceneTest {
 		SignUp("gil", "gil@example.com", 300);
 		SignUp("hal", "hal@example.com", 200);
 		Host.Do("Tournament UserDetails hal@example.com");
-		Host.Do("Tournament UpdateUser " + App.currentUser.UsedId + " 500 90");
-		Host.Do("Tournament UpdateUser " + App.currentUser.UsedId + " 100 95");
+		Host.Do("Tournament UpdateUser " + App.currentUser.UserId + " 500 90");
+		Host.Do("Tournament UpdateUser " + App.currentUser.UserId + " 100 95");
 		Host.Do("key Escape");
 		StartGame();
 		Host.Do("LeaderBoard InitLeaderBoard");
@@ -209,7 +209,7 @@ public class TournamentTests : SceneTest {
 		CultureInfo culture = CultureInfo.CurrentCulture;
 		CultureInfo.CurrentCulture = new CultureInfo("fr-FR");
 		try {
-			Tournament.StartCoroutine(Tournament.tournamentAPI.UpdateUserAPI(App.currentUser.UsedId, 500, 90.5f));
+			Tournament.StartCoroutine(Tournament.tournamentAPI.UpdateUserAPI(App.currentUser.UserId, 500, 90.5f));
 			Host.Do("wait 0");
 			List<User> users = new List<User>();
 			Tournament.leaderBoard(10, 0, users);

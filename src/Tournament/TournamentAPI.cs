@@ -209,7 +209,7 @@ namespace Tournament {
             if (N["message"].Count > 0 && Controller_.AppController.CurrentUserExists() == false) {
                 Controller_.AppController.CreateCurrentUser(userId, username, emailid, Controller_.AppController.FBProfilePic, Controller_.AppController.FBProfilePicUrl, int.Parse(weeklyHighScore), 0);
                 Debug.Log("USERNAME : " + username + " | " + Controller_.AppController.currentUser.Username);
-                Debug.Log("USERID   : " + userId + " | " + Controller_.AppController.currentUser.UsedId);
+                Debug.Log("USERID   : " + userId + " | " + Controller_.AppController.currentUser.UserId);
                 Debug.Log("EMAILID  : " + emailid + " | " + Controller_.AppController.currentUser.EmailId);
                 Debug.Log("weeklyHighScore : " + weeklyHighScore + " | " + Controller_.AppController.currentUser.WeeklyHighScore);
             }
