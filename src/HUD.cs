@@ -25,7 +25,7 @@ public class HUD : MonoBehaviour {
 		threshhold_ = new SafeInt((Controller_.AppController.GetScore() / 100 + 1) * 100);
 		SetScoreText(Controller_.AppController.GetScore());
 		score = Controller_.AppController.GetScore().ToString();
-		Controller_.AppController.PopUp.GetComponent<PopUp>().SetYesButtonEvent(new PopUp.MyDelegate(yes));
+		Controller_.AppController.PopUp.GetComponent<PopUp>().SetYesButtonEvent(yes);
 	}
 	// Update is called once per frame
 	void Update () {

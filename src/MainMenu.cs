@@ -18,7 +18,7 @@ public class MainMenu : MonoBehaviour {
 	}
 
 	private void OnEnable() {
-		Controller_.AppController.PopUp.GetComponent<PopUp>().SetYesButtonEvent(new PopUp.MyDelegate(yes));
+		Controller_.AppController.PopUp.GetComponent<PopUp>().SetYesButtonEvent(yes);
 		Controller_.AppController.buttonPress = false;
 		Controller_.AppController.HideLoader ();
 	}

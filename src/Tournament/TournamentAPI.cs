@@ -8,10 +8,10 @@ using UnityEngine;
 
 namespace Tournament {
     public class TournamentAPI {
-        public delegate void d();
+        public delegate void RequestDelegate();
 
-        public d EventRequestStart;
-        public d EventRequestComplete;
+        public RequestDelegate EventRequestStart;
+        public RequestDelegate EventRequestComplete;
 
         public string success;
         public string message;
@@ -342,19 +342,19 @@ namespace Tournament {
             return true;
         }
 
-        public void RequestStart(d function) {
+        public void RequestStart(RequestDelegate function) {
             success = string.Empty;
             message = string.Empty;
 
             if (function != null) {
-                EventRequestStart = new d(function);
+                EventRequestStart = function;
             }
         }
 
-        public void RequestComplete(d function) {
+        public void RequestComplete(RequestDelegate function) {
             Debug.Log("REQUEST COMPLETE " + function?.Method.Name);
             if (function != null) {
-                EventRequestComplete = new d(function);
+                EventRequestComplete = function;
             }
         }
     }
