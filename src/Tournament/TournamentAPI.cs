@@ -80,9 +80,7 @@ namespace Tournament {
         public IEnumerator EmailidExistsAPI(string emailId) {
             EventRequestStart();
 
-            string email_id = ip + "/users/" + emailId;
-
-            WWW request = new WWW(email_id);
+            WWW request = new WWW(ip + "/users/" + emailId);
             while (!request.isDone) {
                 yield return null;
             }
@@ -103,9 +101,7 @@ namespace Tournament {
 
             form.AddField("username", username);
 
-            string username_ = ip + "/users/username";
-
-            WWW request = new WWW(username_, form);
+            WWW request = new WWW(ip + "/users/username", form);
             while (!request.isDone) {
                 yield return null;
             }
@@ -161,20 +157,12 @@ namespace Tournament {
             int count = N["message"].Count;
 
             for (int i = 0; i < count; i++) {
-                string id = string.Empty;
-                string username = string.Empty;
-                string emailid = string.Empty;
-                string photoURL = string.Empty;
-                string gameTime = string.Empty;
-                string weeklyHighScore = string.Empty;
-                string deviceId = string.Empty;
-
-                id = N["message"].AsArray[i]["_id"].Value;
-                username = N["message"].AsArray[i]["username"].Value;
-                emailid = N["message"].AsArray[i]["emailid"].Value;
-                photoURL = N["message"].AsArray[i]["photo"].Value;
-                gameTime = N["message"].AsArray[i]["gameTime"].Value;
-                weeklyHighScore = N["message"].AsArray[i]["weeklyHighScore"].Value;
+                string id = N["message"].AsArray[i]["_id"].Value;
+                string username = N["message"].AsArray[i]["username"].Value;
+                string emailid = N["message"].AsArray[i]["emailid"].Value;
+                string photoURL = N["message"].AsArray[i]["photo"].Value;
+                string gameTime = N["message"].AsArray[i]["gameTime"].Value;
+                string weeklyHighScore = N["message"].AsArray[i]["weeklyHighScore"].Value;
 
                 try {
                     users.Add(new User(id, username, emailid, null, photoURL, int.Parse(weeklyHighScore), float.Parse(gameTime, CultureInfo.InvariantCulture)));
@@ -248,8 +236,8 @@ namespace Tournament {
             form.AddField("weeklyHighScore", weeklyHighScore);
             form.AddField("gameTime", gameTime.ToString(CultureInfo.InvariantCulture));
             
-            WWW requst = new WWW(ip + "/users/update", form);
-            while (!requst.isDone) {
+            WWW request = new WWW(ip + "/users/update", form);
+            while (!request.isDone) {
                 yield return null;
             }
 
