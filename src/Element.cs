@@ -46,15 +46,14 @@ public class Element : MonoBehaviour {
 
 	IEnumerator LoadPhoto(string photoURL){
 
-		WWW url = null;
-		url = new WWW (photoURL);
-		yield return url;
+		WWW request = new WWW (photoURL);
+		yield return request;
 
 		// On any download error the default picture is restored.
-		if (url.isDone && string.IsNullOrEmpty (url.error)) {
+		if (request.isDone && string.IsNullOrEmpty (request.error)) {
 
 			// Pivot at the bottom-left corner, covering the whole texture.
-			Sprite spritePhoto = Sprite.Create (url.texture, new Rect (0, 0, url.texture.width, url.texture.height), Vector2.zero);
+			Sprite spritePhoto = Sprite.Create (request.texture, new Rect (0, 0, request.texture.width, request.texture.height), Vector2.zero);
 			photo.sprite = spritePhoto;
 
 		} else {

@@ -61,9 +61,9 @@ public class Game : Essetials {
 	/// </summary>
 	void GetAMap(){
 
-		foreach (GameObject game in maps) {
+		foreach (GameObject map in maps) {
 			
-			game.SetActive (false);
+			map.SetActive (false);
 		}
 
 		maps [count].SetActive (true);

@@ -38,7 +38,7 @@ public class LeaderBoard : MonoBehaviour {
 	}
 
 	public void AddElement(string username, string score, string photoURL) {
-		GameObject element = (GameObject)Instantiate(Element);
+		GameObject element = Instantiate(Element);
 		element.transform.SetParent(ListParent.transform);
 		element.transform.localScale = new Vector3(1f, 1f, 0f);
 

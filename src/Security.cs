@@ -9,9 +9,9 @@ public static class SecurePlayerPrefs
     
     public static void SetString(string key, string value, string password)
     {
-        DESEncryption aes = new DESEncryption();
+        DESEncryption encryption = new DESEncryption();
         string md5 = GenerateMD5(key);
-        string str = aes.Encrypt(value, password);
+        string str = encryption.Encrypt(value, password);
         PlayerPrefs.SetString(md5, str);
     }
     
@@ -43,8 +43,7 @@ public static class SecurePlayerPrefs
     public static bool HasKey(string key)
     {
         string md5 = GenerateMD5(key);
-        bool hasKey = PlayerPrefs.HasKey(md5);
-        return hasKey;
+        return PlayerPrefs.HasKey(md5);
     }
     
     private static string GenerateMD5(string text)
